@@ -1,0 +1,79 @@
+// Stand-in for Android.Views and Android.Widget: views that hold their text, visibility and focus, and
+// toasts, which are printed.
+using System;
+
+namespace Android.Views
+{
+	public enum ViewStates
+	{
+		Visible = 0,
+		Invisible = 4,
+		Gone = 8
+	}
+
+	public class View
+	{
+		internal View Parent;
+		internal string Name;
+
+		public int Id { get; set; }
+		public ViewStates Visibility { get; set; }
+		public bool Focusable { get; set; } = true;
+		public bool FocusableInTouchMode { get; set; }
+		public event EventHandler Click;
+
+		// Hidden by itself or by a parent.
+		internal bool Shown => Visibility == ViewStates.Visible && (Parent == null || Parent.Shown);
+
+		public bool PerformClick ()
+		{
+			Click?.Invoke (this, EventArgs.Empty);
+			return Click != null;
+		}
+	}
+}
+
+namespace Android.Widget
+{
+	public class TextView : Android.Views.View
+	{
+		public string Text { get; set; }
+	}
+
+	public class Button : TextView
+	{
+	}
+
+	public class RadioButton : Button
+	{
+	}
+
+	public class EditText : TextView
+	{
+	}
+
+	public class RelativeLayout : Android.Views.View
+	{
+	}
+
+	public enum ToastLength
+	{
+		Short,
+		Long
+	}
+
+	public class Toast
+	{
+		string text;
+
+		public static Toast MakeText (Android.Content.Context context, string text, ToastLength duration)
+		{
+			return new Toast { text = text };
+		}
+
+		public void Show ()
+		{
+			Console.WriteLine ("toast: " + text);
+		}
+	}
+}
