@@ -230,7 +230,8 @@ namespace onyankoslot
 
 		private void onTimer(object sender, ElapsedEventArgs e)
 		{
-
+			// The timer ticks on a pool thread; views are the UI thread's.
+			RunOnUiThread (delegate {
 			// Phase 0 has no case, so ticks while waiting for a bet do nothing.
 			switch (GamePhase)
 			{
@@ -267,6 +268,7 @@ namespace onyankoslot
 
 				break;
 			}//end of switch
+			});
 
 		}//end of fun
 

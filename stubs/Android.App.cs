@@ -58,6 +58,13 @@ namespace Android.App
 			return (T) Views.FirstOrDefault (v => v.Id == id);
 		}
 
+		// The UI thread is whoever holds Device.UiThread.
+		public void RunOnUiThread (Action action)
+		{
+			lock (Device.UiThread)
+				action ();
+		}
+
 		public void StartActivity (Intent intent)
 		{
 			Console.WriteLine ("intent: " + intent.Action + " " + intent.Data);

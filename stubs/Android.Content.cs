@@ -1,6 +1,5 @@
 // Stand-in for Android.Content, Android.Net, Android.OS, Android.Runtime and Android.Media: assets,
-// resources by id, intents and sounds. Started intents and sounds are printed, as there is no browser
-// or speaker.
+// resources by id, intents and sounds. Started intents and sounds are printed.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,6 +1,7 @@
 // Stand-in for Android.Views and Android.Widget: views that hold their text, visibility and focus, and
-// toasts, which are printed.
+// printed toasts.
 using System;
+using System.Threading;
 
 namespace Android.Views
 {
@@ -17,13 +18,22 @@ namespace Android.Views
 		internal string Name;
 
 		public int Id { get; set; }
-		public ViewStates Visibility { get; set; }
+		ViewStates visibility;
+		public ViewStates Visibility { get => visibility; set => visibility = Touch (value); }
 		public bool Focusable { get; set; } = true;
 		public bool FocusableInTouchMode { get; set; }
 		public event EventHandler Click;
 
 		// Hidden by itself or by a parent.
 		internal bool Shown => Visibility == ViewStates.Visible && (Parent == null || Parent.Shown);
+
+		// Android refuses a view change off the UI thread.
+		internal static T Touch<T> (T value)
+		{
+			if (!Monitor.IsEntered (Device.UiThread))
+				throw new InvalidOperationException ("Called from the wrong thread.");
+			return value;
+		}
 
 		public bool PerformClick ()
 		{
@@ -37,7 +47,8 @@ namespace Android.Widget
 {
 	public class TextView : Android.Views.View
 	{
-		public string Text { get; set; }
+		string text;
+		public string Text { get => text; set => text = Touch (value); }
 	}
 
 	public class Button : TextView

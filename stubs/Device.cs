@@ -13,6 +13,8 @@ namespace Android
 {
 	public static class Device
 	{
+		internal static readonly object UiThread = new object ();
+
 		public static void Main ()
 		{
 			var activity = Launch ();
@@ -28,7 +30,7 @@ namespace Android
 			var strings = XElement.Load (Path.Combine (AppContext.BaseDirectory, "Resources", "values", "Strings.xml"));
 			Console.WriteLine (strings.Elements ("string").FirstOrDefault (s => (string) s.Attribute ("name") == label)?.Value ?? label);
 			var activity = (Activity) Activator.CreateInstance (type);
-			activity.Create ();
+			activity.RunOnUiThread (activity.Create);
 			Print (activity);
 			return activity;
 		}
@@ -41,9 +43,9 @@ namespace Android
 			if (words [0] == "wait" && int.TryParse (id, out int ms))
 				Thread.Sleep (ms);
 			else if (words [0] == "tap" && view != null)
-				view.PerformClick ();
+				activity.RunOnUiThread (() => view.PerformClick ());
 			else if (words [0] == "type" && view is EditText editText && editText.Focusable)
-				editText.Text = words.Length > 2 ? words [2] : "";
+				activity.RunOnUiThread (() => editText.Text = words.Length > 2 ? words [2] : "");
 			else
 				Console.WriteLine ("cannot: " + line);
 			Print (activity);

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace onyankoslot.Tests
 {
-	// Each test starts MainActivity as the device does and taps its views. One class, so that the
-	// tests, which share the console, run one after another.
+	// Each test starts MainActivity as the device does and taps its views. One class: the tests
+	// share the console.
 	public class GameTests
 	{
 		readonly StringWriter output = new StringWriter ();
@@ -53,8 +53,8 @@ namespace onyankoslot.Tests
 				.Select (l => l.Split (',')).First (r => r.Length == 3 && r.Contains (name));
 		}
 
-		// A round: the stake, a short spin, the surname fixed and, once the given name has
-		// turned, the stop. Gives the output of the stop.
+		// A round: stake, spin, fix the surname and, once the given name has turned, stop.
+		// Gives the stop's output.
 		string Round (string stake)
 		{
 			Do ("type txKake " + stake, "tap btnBetStart", "wait 200");
