@@ -264,6 +264,7 @@ namespace onyankoslot
 				Timerag = 0;
 				GenzainoNamae = -1;
 				GenzainoMyouji = 0;
+				RandomMyouji = null;
 				timer.Stop();
 
 				break;
@@ -330,15 +331,20 @@ namespace onyankoslot
 				break;
 
 			case 1:
-
+				// Nothing to fix until the surname reel has drawn.
+				if (RandomMyouji == null) {
+					break;
+				}
 				GamePhase = 2;
 				btnBetStart.Text = "ストップ!!";
 				Toast.MakeText (this, "倍率=" + Bairitu [GenzainoMyouji].ToString (), ToastLength.Short).Show ();
 				break;
 
 			case 2:
-
-
+				// Nothing to stop until a given name has shown.
+				if (GenzainoNamae < 0) {
+					break;
+				}
 				GamePhase = 0;
 				btnBetStart.Text = "スタート!";
 				// Payout is settled before the zero-coin check, so a win on the last coins keeps

@@ -131,9 +131,11 @@ namespace onyankoslot.Tests
 		[Fact]
 		public void FixingTheSurnameToastsItsRate ()
 		{
-			Do ("tap StartButton", "tap btnBetStart");
+			// Taps before a reel has shown a name are not taken.
+			Do ("tap StartButton", "tap btnBetStart", "tap btnBetStart");
+			Assert.Equal ("苗字を決定", Text (Resource.Id.btnBetStart));
 			var surname = Until (Resource.Id.txSei);
-			Assert.Contains ("toast: 倍率=" + Row (surname) [0] + "\n", Do ("tap btnBetStart"));
+			Assert.Contains ("toast: 倍率=" + Row (surname) [0] + "\n", Do ("tap btnBetStart", "tap btnBetStart"));
 			Assert.Equal ("ストップ!!", Text (Resource.Id.btnBetStart));
 			Until (Resource.Id.txMei);
 		}
@@ -174,8 +176,9 @@ namespace onyankoslot.Tests
 			for (int i = 0; i < 100 && title.Visibility != ViewStates.Visible; i++)
 				Thread.Sleep (10);
 			Assert.Contains ("txMochi: 100\ntxKake: 1\n", Do ("tap StartButton"));
-			Do ("tap btnBetStart");
+			Do ("tap btnBetStart", "tap btnBetStart");
 			Assert.Equal ("99", Text (Resource.Id.txMochi));
+			Assert.Equal ("苗字を決定", Text (Resource.Id.btnBetStart));
 			Assert.Contains (Until (Resource.Id.txSei), new[] { "山川", "森田", "石原" });
 		}
 	}
