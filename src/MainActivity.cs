@@ -465,10 +465,8 @@ namespace onyankoslot
 
 		{
 
-			string Adress;
-			Adress = "http://help.example/webhelp/onyanko.html";
 			//openUri設定
-			Android.Net.Uri openUri = Android.Net.Uri.Parse(Adress);
+			Android.Net.Uri openUri = Android.Net.Uri.Parse("http://help.example/webhelp/onyanko.html");
 			//Intent生成
 			Android.Content.Intent i = new Android.Content.Intent(Android.Content.Intent.ActionView, openUri);
 			//Activity起動
